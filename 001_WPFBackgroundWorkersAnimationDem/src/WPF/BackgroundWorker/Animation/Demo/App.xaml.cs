@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace WPF.BackgroundWorker.Animation.Demo
+{
+    public partial class App : Application
+    {
+    }
+}
