@@ -1,6 +1,6 @@
 using System.Windows;
 
-namespace WPF.BackgroundWorker.Animation.Demo
+namespace WPFBackgroundWorkersAnimationDemo
 {
     public partial class App : Application
     {

@@ -1,0 +1,9 @@
+namespace WPFBackgroundWorkersAnimationDemo
+{
+    public class ItemsModel
+    {
+        public string Item { get; set; }
+
+        public string Description { get; set; }
+    }
+}
