@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Windows;
@@ -15,7 +16,11 @@ namespace WPFBackgroundWorkersAnimationDemo
         public ObservableCollection<ItemsModel> ItemsData
         {
             get { return itemsData; }
-            set { itemsData = value; }
+            set
+            {
+                itemsData = value;
+                Refresh("ItemsData");
+            }
         }
 
         public ItemsViewModel()
@@ -41,12 +46,14 @@ namespace WPFBackgroundWorkersAnimationDemo
         {
             // Runs on the worker thread, so PropertyChanged is raised off the UI thread.
             StartAnimation = true;
+            e.Result = new ItemsBL().LoadItems();
         }
 
         public void LoadItemsCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             // Clears the flag whether the work finished, failed or was cancelled.
             StartAnimation = false;
+            ItemsData = new ObservableCollection<ItemsModel>((List<ItemsModel>)e.Result);
         }
 
         #region "Notify Bindings Changes"
