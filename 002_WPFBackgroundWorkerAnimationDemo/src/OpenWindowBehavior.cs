@@ -170,7 +170,7 @@ namespace WPFBackgroundWorkerAnimationDemo.Animation
         {
             // Owner and DataContext are copied only when the window opens. Later changes do not
             // reach an already open window.
-            Window window = (Window)Application.LoadComponent(new Uri("/WPFBackgroundWorkersAnimationDemo;component/CircularProgressBar.xaml", UriKind.Relative));
+            Window window = (Window)Application.LoadComponent(WindowUri ?? new Uri("/WPFBackgroundWorkersAnimationDemo;component/CircularProgressBar.xaml", UriKind.Relative));
             window.Owner = Owner;
             window.DataContext = DataContext;
             window.Closing += window_Closing;

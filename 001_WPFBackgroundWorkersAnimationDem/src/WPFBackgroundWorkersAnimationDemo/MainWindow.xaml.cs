@@ -221,7 +221,7 @@ namespace WPFBackgroundWorkersAnimationDemo
         {
             // Owner and DataContext are copied when the window opens. Later changes to them do not
             // reach a window that is already open.
-            var window = (Window)Application.LoadComponent(new Uri("/TELLETIA.Trebuchet.Common;component/Animation/CircularProgressBar.xaml", UriKind.Relative));
+            var window = (Window)Application.LoadComponent(WindowUri ?? new Uri("/WPFBackgroundWorkersAnimationDemo;component/CircularProgressBar.xaml", UriKind.Relative));
             window.Owner = Owner;
             window.DataContext = DataContext;
             window.Closing += window_Closing;
