@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Interactivity;
+using System.Windows.Threading;
 
 namespace WPFBackgroundWorkersAnimationDemo
 {
@@ -55,9 +56,13 @@ namespace WPFBackgroundWorkersAnimationDemo
 
         private void OnOpenChanged(bool opening)
         {
-            // Before the behavior is attached, a change is ignored and not replayed later. If
-            // IsOpen is already true at attach time, no window opens.
-            if (AssociatedObject == null) return;
+            // Before the behavior is attached, the change is replayed at Loaded priority until
+            // attachment happens.
+            if (AssociatedObject == null)
+            {
+                Dispatcher.BeginInvoke(new Action(() => OnOpenChanged(opening)), DispatcherPriority.Loaded);
+                return;
+            }
 
             if (opening)
             {
