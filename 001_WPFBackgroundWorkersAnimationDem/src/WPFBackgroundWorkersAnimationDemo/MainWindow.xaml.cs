@@ -250,10 +250,11 @@ namespace WPFBackgroundWorkersAnimationDemo
         {
             Window window = sender as Window;
             // Every close that does not come through CloseWindow is cancelled. The window stays
-            // open until IsOpen turns false.
+            // open until IsOpen turns false, which the close command may do once Closing returns.
             e.Cancel = true;
             if (CloseCommand.CanExecute(window.DialogResult))
             {
+                Dispatcher.BeginInvoke(new Action(() => CloseCommand.Execute(window.DialogResult)), DispatcherPriority.Loaded);
             }
         }
     }
