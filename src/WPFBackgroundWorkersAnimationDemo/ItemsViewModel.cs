@@ -30,7 +30,7 @@ namespace WPFBackgroundWorkersAnimationDemo
                 // DoWork runs on a pool thread. RunWorkerCompleted runs on the thread that called
                 // RunWorkerAsync, here the UI thread when built from XAML.
                 BackgroundWorker bg = new BackgroundWorker();
-                bg.DoWork += (sender, e) => LoadItems(sender, e);
+                bg.DoWork += LoadItems;
                 bg.RunWorkerCompleted += LoadItemsCompleted;
                 // Only the start is inside the try. A failure during the background work reaches
                 // RunWorkerCompleted through e.Error, not this catch.
@@ -64,8 +64,7 @@ namespace WPFBackgroundWorkersAnimationDemo
             // Nothing is raised when no handler is subscribed.
             if (this.PropertyChanged != null)
             {
-                var e = new PropertyChangedEventArgs(propertyName);
-                this.PropertyChanged(this, e);
+                this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
             }
         }
         #endregion

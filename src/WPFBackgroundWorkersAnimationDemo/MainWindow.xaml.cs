@@ -194,7 +194,7 @@ namespace WPFBackgroundWorkersAnimationDemo
 
         public object DataContext
         {
-            get { return (object)GetValue(DataContextProperty); }
+            get { return GetValue(DataContextProperty); }
             set { SetValue(DataContextProperty, value); }
         }
 
